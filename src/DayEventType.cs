@@ -1,0 +1,10 @@
+/// <summary>
+/// The values are implicit, from 0 in declaration order. Reordering members changes them.
+/// </summary>
+public enum DayEventType{
+	POWER,
+	MANAGER,
+	CRITIC,
+	FIREMAN,
+	HEALTH
+}

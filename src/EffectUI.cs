@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Base type for transient visual effects.
+/// </summary>
+public class EffectUI : ClipUI {
+}

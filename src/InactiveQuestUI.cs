@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InactiveQuestUI : ClipUI
+{
+	protected override void OnInit()
+	{
+		base.OnInit();
+	}
+}

@@ -1,0 +1,6 @@
+public class Util
+{
+	public static void DebugLog(object message)
+	{
+	}
+}
