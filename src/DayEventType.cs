@@ -6,5 +6,6 @@ public enum DayEventType{
 	MANAGER,
 	CRITIC,
 	FIREMAN,
-	HEALTH
+	HEALTH,
+	NONE
 }

@@ -230,7 +230,7 @@ public class GameUI : PanelUI {
         if (Input.GetKeyDown(KeyCode.Escape) && !pausePanel.visible){
             // During the tutorial, Escape only pauses once the tutorial has reached the switch
             // panel step.
-            if (!TutorialManager.isActive || TutorialManager.currentStep >= TutorialEnum.SWITCH_PANEL){
+            if (!TutorialManager.isActive || TutorialManager.currentStep >= TutorialStep.SWITCH_PANEL){
                 PauseGame();
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
 using UnityEngine;
-using Ixdalor.MiniJSON;
 
 /// <summary>
 /// A global-namespace copy of the attribute, because callbacks are matched by the attribute's name.

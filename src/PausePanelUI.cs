@@ -27,12 +27,14 @@ public class PausePanelUI : PanelUI
 		// Reread on each open in case mute state changed elsewhere.
 		musicToggle.value = !AudioManager.instance.musicMute;
 		sfxToggle.value = !AudioManager.instance.sfxMute;
+		PanelManager.OpenPanel (PanelTypes.PANEL_PAUSE);
 		CommonUI.ShowBanner ();
 	}
 
 	protected override void OnClose()
 	{
 		base.OnClose();
+		PanelManager.ClosePanel (PanelTypes.PANEL_PAUSE);
 		CommonUI.HideBanner ();
 	}
 

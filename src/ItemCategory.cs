@@ -1,0 +1,8 @@
+public enum ItemCategory
+{
+    RING_STOVE,
+    PAN,
+    BURNER,
+    OIL,
+    SPATULA
+}

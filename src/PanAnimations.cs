@@ -1,0 +1,6 @@
+public enum PanAnimations
+{
+    FILL_PAN,
+    FRY_PAN,
+    FIRE_PAN
+}

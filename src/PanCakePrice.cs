@@ -1,0 +1,5 @@
+public class PanCakePrice
+{
+    // Dough that one mix adds, out of UserDataVo.DOUGH_MAX.
+    public const int doughFill = 50;
+}

@@ -1,0 +1,7 @@
+// The value is also the medal image index.
+public enum QuestDifficulty
+{
+    EASY,
+    MEDIUM,
+    HARD
+}

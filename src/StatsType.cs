@@ -1,0 +1,6 @@
+public enum StatsType
+{
+    CASH,
+    ZONE,
+    BURN
+}

@@ -1,0 +1,21 @@
+// In play order: TutorialUI moves on by adding 1, so SWITCH_PANEL stays last.
+public enum TutorialStep
+{
+    CITY_SELECT,
+    GAME_ENTER,
+    WORK_TIME,
+    PAN_FILL,
+    PAN_ROTATE,
+    PAN_ROTATE_POPUP,
+    PAN_SERVE,
+    PAN_SERVE_POPUP,
+    DOUGH_OPEN,
+    DOUGH_INGREDIENTS_POPUP,
+    DOUGH_MIXING,
+    DOUGH_COMPLETE,
+    BUY_PAN_OPEN_SHOP,
+    BUY_PAN_OPEN_SHOP_POPUP,
+    BUY_PAN_SHOP_OPENED,
+    BUY_PAN_SHOP_OPENED_POPUP,
+    SWITCH_PANEL
+}

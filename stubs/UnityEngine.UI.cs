@@ -1,0 +1,215 @@
+// Stand-in for Unity's UI, event-system and event types (UnityEngine.UI, UnityEngine.EventSystems,
+// UnityEngine.Events). The components keep their state and fire their events; nothing is drawn.
+// Clicks and drags reach them through EngineHost.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public class UnityEvent
+    {
+        private List<Action> listeners = new List<Action>();
+
+        public void AddListener(Action call)
+        {
+            listeners.Add(call);
+        }
+
+        public void RemoveListener(Action call)
+        {
+            listeners.Remove(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (Action call in listeners.ToArray())
+            {
+                call();
+            }
+        }
+    }
+
+    public class UnityEvent<T0>
+    {
+        private List<Action<T0>> listeners = new List<Action<T0>>();
+
+        public void AddListener(Action<T0> call)
+        {
+            listeners.Add(call);
+        }
+
+        public void RemoveListener(Action<T0> call)
+        {
+            listeners.Remove(call);
+        }
+
+        public void Invoke(T0 arg)
+        {
+            foreach (Action<T0> call in listeners.ToArray())
+            {
+                call(arg);
+            }
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData
+    {
+        public Vector2 position;
+    }
+
+    public interface IPointerClickHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public interface IBeginDragHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
+    }
+
+    public class UIBehaviour : MonoBehaviour
+    {
+        public bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+
+        public void SetNativeSize()
+        {
+        }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : Events.UnityEvent
+        {
+        }
+
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (IsActive() && interactable)
+            {
+                onClick.Invoke();
+            }
+        }
+
+        internal override void OnCloned()
+        {
+            onClick = new ButtonClickedEvent();
+        }
+    }
+
+    // Setting isOn fires onValueChanged when the value changes; a click flips it.
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        public class ToggleEvent : Events.UnityEvent<bool>
+        {
+        }
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        private bool _isOn;
+
+        public bool isOn
+        {
+            get { return _isOn; }
+            set
+            {
+                if (_isOn != value)
+                {
+                    _isOn = value;
+                    onValueChanged.Invoke(value);
+                }
+            }
+        }
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (IsActive() && interactable)
+            {
+                isOn = !isOn;
+            }
+        }
+
+        internal override void OnCloned()
+        {
+            onValueChanged = new ToggleEvent();
+        }
+    }
+
+    // The value stays within minValue and maxValue.
+    public class Slider : Selectable
+    {
+        private float _value;
+        private float _minValue;
+        private float _maxValue = 1f;
+
+        public float value
+        {
+            get { return _value; }
+            set { _value = Mathf.Clamp(value, _minValue, _maxValue); }
+        }
+
+        public float minValue
+        {
+            get { return _minValue; }
+            set
+            {
+                _minValue = value;
+                this.value = _value;
+            }
+        }
+
+        public float maxValue
+        {
+            get { return _maxValue; }
+            set
+            {
+                _maxValue = value;
+                this.value = _value;
+            }
+        }
+    }
+
+    public class GridLayoutGroup : UIBehaviour
+    {
+    }
+}
