@@ -8,9 +8,10 @@ public class JsonUtil
 {
     public static void ReadInt(Dictionary<string, object> json, ref int value, string key, bool flag = false)
     {
-        if (json != null && json.ContainsKey(key) && json[key] != null)
+        object jsonValue;
+        if (json.TryGetValue(key, out jsonValue))
         {
-            value = Convert.ToInt32(json[key]);
+            value = Convert.ToInt32(jsonValue);
         }
         else if (flag)
         {
@@ -20,9 +21,10 @@ public class JsonUtil
 
     public static void ReadFloat(Dictionary<string, object> json, ref float value, string key, bool flag = false)
     {
-        if (json != null && json.ContainsKey(key) && json[key] != null)
+        object jsonValue;
+        if (json.TryGetValue(key, out jsonValue))
         {
-            value = Convert.ToSingle(json[key]);
+            value = Convert.ToSingle(jsonValue);
         }
         else if (flag)
         {
@@ -32,19 +34,12 @@ public class JsonUtil
 
     public static void ReadList(Dictionary<string, object> json, ref List<int> value, string key)
     {
-        if (json != null && json.ContainsKey(key))
+        object jsonValue;
+        if (json.TryGetValue(key, out jsonValue))
         {
-            List<object> list = json[key] as List<object>;
-            if (list != null)
+            foreach (object item in (List<object>)jsonValue)
             {
-                if (value == null)
-                {
-                    value = new List<int>();
-                }
-                for (int i = 0; i < list.Count; i++)
-                {
-                    value.Add(Convert.ToInt32(list[i]));
-                }
+                value.Add(Convert.ToInt32(item));
             }
         }
     }

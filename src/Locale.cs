@@ -12,14 +12,7 @@ public class Locale
 
     public static void Init(TextAsset asset)
     {
-        if (asset != null)
-        {
-            Dictionary<string, object> json = MiniJSON.Json.Deserialize(asset.text) as Dictionary<string, object>;
-            if (json != null)
-            {
-                _tables = json;
-            }
-        }
+        _tables = MiniJSON.Json.Deserialize(asset.text) as Dictionary<string, object>;
         SetTable(_currentLang);
     }
 
@@ -44,11 +37,7 @@ public class Locale
         _currentLang = lang;
         object table;
         _tables.TryGetValue(lang.ToString(), out table);
-        _table = table as Dictionary<string, object>;
-        if (_table == null)
-        {
-            _table = new Dictionary<string, object>();
-        }
+        _table = (Dictionary<string, object>)table;
     }
 
     public static void AddLanguageCallback(Action callback)
@@ -67,7 +56,7 @@ public class Locale
     public static string GetProperty(string key)
     {
         object value;
-        if (key != null && _table.TryGetValue(key, out value) && value is string)
+        if (_table.TryGetValue(key, out value))
         {
             return (string)value;
         }

@@ -85,7 +85,7 @@ public static class Harness
         SetStatic(typeof(TimeStampManager), "_paused", false);
         GetStatic<List<PanelTypes>>(typeof(PanelManager), "openedPanels").Clear();
         GetStatic<List<Action>>(typeof(Locale), "languageCallbacks").Clear();
-        Locale.ChangeLanguage(Language.ENGLISH);
+        SetStatic(typeof(Locale), "_currentLang", Language.ENGLISH);
         SetStatic(typeof(CommonUI), "loadingInterstitial", false);
         SetStatic(typeof(CommonUI), "_allowFullScreenBannerLoad", false);
     }
@@ -183,6 +183,9 @@ public static class Harness
 // prefabs that Resources.Load finds.
 public static class Scene
 {
+    private static readonly Dictionary<string, Type> types = typeof(Main).Assembly.GetTypes()
+        .Where(t => typeof(Component).IsAssignableFrom(t)).ToDictionary(t => t.Name);
+
     public static void Build(string file)
     {
         List<GameObject> parents = new List<GameObject>();
@@ -233,8 +236,7 @@ public static class Scene
                 go.AddComponent<Animator>().defaultState = value;
                 return;
         }
-        Type type = typeof(Main).Assembly.GetTypes().First(t => t.Name == nameValue[0] && typeof(Component).IsAssignableFrom(t));
-        go.AddComponent(type);
+        go.AddComponent(types[nameValue[0]]);
     }
 
     // "a,b,c" names blank assets; "*n" makes n of them.
