@@ -3,6 +3,7 @@
 // Clicks and drags reach them through EngineHost.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
@@ -138,7 +139,9 @@ namespace UnityEngine.UI
         }
     }
 
-    // Setting isOn fires onValueChanged when the value changes; a click flips it.
+    // Setting isOn fires onValueChanged when the value changes; a click flips it. In a group, a
+    // toggle turned on turns the group's other active toggles off, and the last one on stays on
+    // (Unity's ToggleGroup with allowSwitchOff left off).
     public class Toggle : Selectable, IPointerClickHandler
     {
         public class ToggleEvent : Events.UnityEvent<bool>
@@ -146,6 +149,7 @@ namespace UnityEngine.UI
         }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
+        public ToggleGroup group;
         private bool _isOn;
 
         public bool isOn
@@ -156,7 +160,16 @@ namespace UnityEngine.UI
                 if (_isOn != value)
                 {
                     _isOn = value;
-                    onValueChanged.Invoke(value);
+                    if (group != null && group.IsActive() && IsActive())
+                    {
+                        List<Toggle> others = group.GetComponentsInChildren<Toggle>().Where(t => t != this && t.group == group && t.IsActive()).ToList();
+                        if (_isOn || !others.Any(t => t.isOn))
+                        {
+                            _isOn = true;
+                            others.ForEach(t => t.isOn = false);
+                        }
+                    }
+                    onValueChanged.Invoke(_isOn);
                 }
             }
         }
@@ -210,6 +223,10 @@ namespace UnityEngine.UI
     }
 
     public class GridLayoutGroup : UIBehaviour
+    {
+    }
+
+    public class ToggleGroup : UIBehaviour
     {
     }
 }

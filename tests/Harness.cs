@@ -232,6 +232,9 @@ public static class Scene
             case "Animator":
                 go.AddComponent<Animator>().defaultState = value;
                 return;
+            case "Toggle":
+                go.AddComponent<Toggle>().group = value == null ? null : go.transform.parent.GetComponent<ToggleGroup>();
+                return;
         }
         Type type = typeof(Main).Assembly.GetTypes().First(t => t.Name == nameValue[0] && typeof(Component).IsAssignableFrom(t));
         go.AddComponent(type);
