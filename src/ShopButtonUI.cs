@@ -95,7 +95,7 @@ public class ShopButtonUI : ButtonUI {
                     }
                     if (userList.Count == cityList.Count)
                         continue;
-                    if (userCash >= cityList[userList.Count-1].price)
+                    if (userCash >= cityList[userList.Count].price)
                         return true;
                     return false;
                 }
