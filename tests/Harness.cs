@@ -235,6 +235,9 @@ public static class Scene
             case "Animator":
                 go.AddComponent<Animator>().defaultState = value;
                 return;
+            case "Toggle":
+                go.AddComponent<Toggle>().group = value == null ? null : go.transform.parent.GetComponent<ToggleGroup>();
+                return;
         }
         go.AddComponent(types[nameValue[0]]);
     }
