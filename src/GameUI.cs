@@ -351,13 +351,13 @@ public class GameUI : PanelUI {
         // roach counts still hold this day's values.
         gameStats.CalculateStats(panManager.bakedPanCakes, doughUI.ingredientsCost, dayEventUI.penaltyCost, dayEventUI.penaltyCount);
         statsPanelUI.UpdateStats(gameStats);
-        dayEventUI.GameEnds();
         if (!TutorialManager.isActive){
 			questManager.CalculateQuestStatus(gameStats, dayEventUI.killedRoaches, dayEventUI.runAwayRoaches);
 			questPopupUI.OpenPopup(questManager);
         }else{
             statsPanelUI.Open();
         }
+        dayEventUI.GameEnds();
         ClientDataVo.userData.SaveUserData();
     }
     #endregion game ends

@@ -1163,11 +1163,12 @@ namespace UnityEngine
             }
         }
 
+        // As in Unity, a behaviour enabled during the pass joins it from the next one.
         private static void SendAll(string message)
         {
-            foreach (Behaviour b in behaviours.ToList())
+            foreach (Behaviour b in behaviours.Where(b => b.started && b.isActiveAndEnabled).ToList())
             {
-                if (b.started && b.isActiveAndEnabled)
+                if (b.isActiveAndEnabled)
                 {
                     Send(b, message);
                 }

@@ -168,6 +168,24 @@ public static class Harness
         EngineHost.Run(seconds, Frame);
     }
 
+    // From the start menu to a running day: Play, the city (by the stepper), its Play, Start, the
+    // event popups closed and the day popup's clip played out.
+    public static void StartDay(int city = 1)
+    {
+        Click("Main/UserInterface/EnterGamePanel/PlayBtn");
+        for (int i = 1; i < city; i++)
+        {
+            Click("Main/UserInterface/CitySelectPanel/CitySelector/Stepper/UpBtn");
+        }
+        Click("Main/UserInterface/CitySelectPanel/PlayBtn");
+        Click("Main/Game/NewGamePanel/StartBtn");
+        while (Shown("Main/Game/DayEvent/WarningPopup"))
+        {
+            Click("Main/Game/DayEvent/WarningPopup/CloseButton");
+        }
+        Run(2.05f);
+    }
+
     public static List<string> Exceptions
     {
         get { return EngineHost.log.Where(l => l.StartsWith("Exception")).ToList(); }
