@@ -73,14 +73,14 @@ public class CityDataVo
     }
 
     /// <summary>
-    /// -1 means no index is stored yet and picks the first quest. An index at or past the last
-    /// slot, or an empty list, leaves no current quest.
+    /// -1 means no index is stored yet and picks the first quest. An index past the last slot,
+    /// or an empty list, leaves no current quest.
     /// </summary>
     private void LoadQuestCache()
     {
         int questIndexInList = -1;
         PrefsData.ReadInt(ref questIndexInList, "cityQuest_" + _id);
-        if (_cityQuestList.Count == 0 || questIndexInList >= _cityQuestList.Count - 1)
+        if (_cityQuestList.Count == 0 || questIndexInList >= _cityQuestList.Count)
         {
             _currentQuest = null;
         }
