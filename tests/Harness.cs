@@ -21,14 +21,7 @@ public static class Harness
 
     public static Main Start(bool tutorialDone = true, bool keepPrefs = false, string gameData = "gameData.json")
     {
-        EngineHost.Reset();
-        EngineHost.echoLog = false;
-        ResetStatics();
-        if (!keepPrefs)
-        {
-            prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
-        }
-        PlayerPrefs.path = prefsPath;
+        Fresh(keepPrefs);
         if (tutorialDone && !keepPrefs)
         {
             PlayerPrefs.SetString("activeTutorial", "False");
@@ -57,6 +50,28 @@ public static class Harness
         main.Init();
         Step();
         return main;
+    }
+
+    // The game data and the user loaded from prefs, without the scene, in city 1; with keepPrefs
+    // the prefs are read back from their file, as at the next start.
+    public static UserDataVo Data(bool keepPrefs = false)
+    {
+        Fresh(keepPrefs);
+        LoadGameData("gameData.json");
+        ClientDataVo.userData.city = ClientDataVo.gameData.cityList[0];
+        return ClientDataVo.userData;
+    }
+
+    private static void Fresh(bool keepPrefs)
+    {
+        EngineHost.Reset();
+        EngineHost.echoLog = false;
+        ResetStatics();
+        if (!keepPrefs)
+        {
+            prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+        }
+        PlayerPrefs.path = prefsPath;
     }
 
     // What LodatGameData does once the data is decrypted.
