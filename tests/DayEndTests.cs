@@ -260,7 +260,7 @@ public class DayEndTests
     [Fact]
     public void WithNoQuestLeftTheDayGoesStraightToTheStats()
     {
-        Day(quest: "8");
+        Day(quest: "9");
         EngineHost.Run(720, 0.5f);
         Assert.False(Shown("Main/Game/QuestPopup"));
         Assert.True(Shown("Main/Game/StatsPanel"));
