@@ -265,6 +265,9 @@ public static class Scene
             case "AudioHolder":
                 go.AddComponent<AudioHolder>().audioArray = Names(part, value).Select(n => new AudioClip { name = n }).ToArray();
                 return;
+            case "off":
+                go.SetActive(false);
+                return;
             case "Animator":
                 go.AddComponent<Animator>().defaultState = value;
                 return;
