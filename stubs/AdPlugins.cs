@@ -23,11 +23,8 @@ public abstract class SA_Singleton<T> where T : SA_Singleton<T>, new()
 
 public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>
 {
-    public string adUnitId { get; private set; }
-
     public void Init(string adUnitId)
     {
-        this.adUnitId = adUnitId;
         Debug.Log("AdMob Init " + adUnitId);
     }
 
@@ -58,17 +55,14 @@ public class AndroidGoogleAnalytics : SA_Singleton<AndroidGoogleAnalytics>
 {
     // What the game asked to send, one line each: "view NAME" or "event CATEGORY/ACTION/LABEL/VALUE".
     public readonly List<string> sent = new List<string>();
-    public bool tracking { get; private set; }
-    public string trackerId { get; private set; }
-
     public void StartTracking()
     {
-        tracking = true;
+        Debug.Log("Analytics StartTracking");
     }
 
     public void SetTrackerID(string trackerId)
     {
-        this.trackerId = trackerId;
+        Debug.Log("Analytics SetTrackerID " + trackerId);
     }
 
     public void SendView(string appScreen)
@@ -101,7 +95,6 @@ public class TappxManagerUnity : MonoBehaviour
     public static Action<bool> bannerLoadedCallback;
 
     public bool isInterstitialLoaded { get; private set; }
-    public bool loading { get; private set; }
     public int loads { get; private set; }
     public int shows { get; private set; }
 
@@ -122,7 +115,6 @@ public class TappxManagerUnity : MonoBehaviour
 
     public void loadInterstitial()
     {
-        loading = true;
         loads++;
         Debug.Log("Tappx loadInterstitial");
     }
@@ -137,7 +129,6 @@ public class TappxManagerUnity : MonoBehaviour
     // The host's answer to the pending load.
     public void AnswerLoad(bool loaded)
     {
-        loading = false;
         isInterstitialLoaded = loaded;
         if (loaded)
         {

@@ -54,12 +54,8 @@ namespace DG.Tweening
             }
         }
 
-        public void Kill(bool complete = false)
+        public void Kill()
         {
-            if (complete)
-            {
-                Complete();
-            }
             killed = true;
         }
 

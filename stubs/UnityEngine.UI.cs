@@ -17,11 +17,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(Action call)
-        {
-            listeners.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (Action call in listeners.ToArray())
@@ -38,11 +33,6 @@ namespace UnityEngine.Events
         public void AddListener(Action<T0> call)
         {
             listeners.Add(call);
-        }
-
-        public void RemoveListener(Action<T0> call)
-        {
-            listeners.Remove(call);
         }
 
         public void Invoke(T0 arg)

@@ -20,11 +20,6 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        public int GetInstanceID()
-        {
-            return id;
-        }
-
         internal Object CloneShallow()
         {
             return (Object)MemberwiseClone();
@@ -678,7 +673,6 @@ namespace UnityEngine
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
         public static Color Lerp(Color a, Color b, float t)
         {
@@ -737,24 +731,12 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Backspace = 8,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Menu = 319
+        Escape = 27
     }
 
     public enum TextAnchor
     {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
+        LowerCenter = 7
     }
 
     public static class Input
@@ -866,11 +848,6 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             store.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            store.Clear();
         }
 
         public static void Save()
@@ -1049,7 +1026,7 @@ namespace UnityEngine
 
         public static readonly List<string> log = new List<string>();
         public static bool quitRequested;
-        public static float defaultClipLength = 1f;
+        private const float defaultClipLength = 1f;
         public static bool echoLog = true;
         // Per-frame work of other stand-ins (the tweens), run after Update.
         public static event Action<float> frameUpdate;
@@ -1268,7 +1245,6 @@ namespace UnityEngine
             PlayerPrefs.path = null;
             log.Clear();
             quitRequested = false;
-            defaultClipLength = 1f;
             reset?.Invoke();
         }
 
