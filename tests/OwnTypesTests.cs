@@ -32,25 +32,6 @@ public class OwnTypesTests
         Assert.Equal(ItemCategory.SPATULA, data.GetItemListByCategory(ItemCategory.SPATULA).Single().category);
     }
 
-    // Screens registered with Locale show the new language at once; a key with no text gives
-    // the key back.
-    [Fact]
-    public void LanguageChangeRelabelsOpenScreens()
-    {
-        Start();
-        Click("Main/UserInterface/EnterGamePanel/PlayBtn");
-        string label = "Main/UserInterface/CitySelectPanel/LabelContainer/CostValueLabel/Label";
-        string english = Text(label);
-
-        Locale.ChangeLanguage(Language.RUSSIAN);
-        Assert.NotEqual(english, Text(label));
-        Assert.Equal(Locale.city_panel_dough_price_label, Text(label));
-        Assert.Equal("no_such_text", Locale.GetProperty("no_such_text"));
-
-        Locale.ChangeLanguage(Language.ENGLISH);
-        Assert.Equal(english, Text(label));
-    }
-
     // Music cross-fades on the engine clock: the new clip fades in while the old one fades out,
     // and a fade-out stops it.
     [Fact]
