@@ -19,7 +19,7 @@ public static class Harness
     public static Main main;
     private static string prefsPath;
 
-    public static Main Start(bool tutorialDone = true, bool keepPrefs = false, string gameData = "gameData.json")
+    public static Main Start(bool tutorialDone = true, bool keepPrefs = false)
     {
         Fresh(keepPrefs);
         if (tutorialDone && !keepPrefs)
@@ -40,7 +40,7 @@ public static class Harness
         // hidden game data, and the run goes on behind that load.
         GameObject root = EngineHost.Find("Main");
         main = root.AddComponent<Main>();
-        LoadGameData(gameData);
+        LoadGameData("gameData.json");
         DG.Tweening.DOTween.Init();
         root.AddComponent<AudioManager>().Init();
         Locale.Init(Resources.Load<TextAsset>("locale"));
