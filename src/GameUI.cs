@@ -274,11 +274,11 @@ public class GameUI : PanelUI {
     private void StartGame(){
         doughUI.StartGame();
         gameStats.Reset();
-        if (ClientDataVo.userData.totalDays > 0){
+        if (ClientDataVo.userData.totalDays > 1){
             // Leftover dough is halved and rounded half up: 7 becomes 4, 1 becomes 1, 0 stays 0.
             ClientDataVo.userData.dough = (int)(ClientDataVo.userData.dough * 0.5f + 0.5f);
         }else{
-            // Only reached when totalDays is 0; with 3 active pans that gives 30.
+            // The first day, which StartDay has already counted; with 3 active pans that gives 30.
             ClientDataVo.userData.dough = 10 * ClientDataVo.userData.activePans;
         }
         startPanelUI.Close();

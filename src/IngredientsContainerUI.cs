@@ -12,7 +12,7 @@ public class IngredientsContainerUI : ClipUI
 		base.OnInit();
 
 		for (int i = 0; i < ingredientItems.Count; i++) {
-			positionList.Add (ingredientItems [i].transform.localPosition);
+			positionList.Add (ingredientItems [i].transform.position);
 		}
 		// Slots are gathered once at init, in child order, then shuffled.
 		positionList.Sort (RandomCoordinates);

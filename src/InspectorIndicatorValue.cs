@@ -21,6 +21,7 @@ public class InspectorIndicatorValue : ClipUI
         stateImage = GetComponent<Image>();
         stateList = GetComponent<SpriteHolder>().spriteArray;
 
+        _value = -1;
         this.value = 0;
     }
     #endregion OVERRIDE_METHODS

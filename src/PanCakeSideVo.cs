@@ -81,6 +81,7 @@ public class PanCakeSideVo
             TimeStampManager.DestroyTs(overheatTimeStamp);
             TimeStampManager.DestroyTs(fryTimeStamp);
             fryTimeStamp = null;
+            overheatTimeStamp = null;
         }
     }
 
@@ -247,10 +248,9 @@ public class PanCakeSideVo
     {
         get
         {
-            // The overheat timer keeps running, so this returns the live total until the timer is
-            // destroyed. After that, overheat is false and 0 is returned even though
-            // _overheatDuration was stored.
-            if (!overheat) { return 0; }
+            // The live total while the overheat timer runs; once the timers are destroyed, or a
+            // flip has started fresh ones, the time banked by StopFry.
+            if (!overheat) { return _overheatDuration; }
             if (!overheatTimeStamp.isRunning) { return _overheatDuration; }
             return _overheatDuration + overheatTimeStamp.duration;
         }

@@ -60,6 +60,7 @@ public class PanUI : ButtonUI
 	public void Reset ()
 	{
 		StopFillDelay();
+		_overheatDuration = 0;
 		panCake.ResetPanCake();
 	}
 

@@ -212,7 +212,7 @@ public class TimeStampManager
     public static TimeStamp CreateTs(bool pauseble = true)
     {
         TimeStamp ts = new TimeStamp(pauseble);
-        if (_paused)
+        if (_paused && pauseble)
         {
             ts.SystemPause();
         }

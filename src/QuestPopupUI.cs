@@ -100,10 +100,10 @@ public class QuestPopupUI : PanelUI
             rewardLabel.textColor = rewardInCompleteColor;
             if (quest.category == QuestCategory.STATE_LOW_MAX_AMOUNT)
             {
-                // For this category the first 12 pancakes are shown as progress out of a fixed 12,
-                // for example 7 baked gives "7/12"; past 12 it falls back to the quest's own
+                // For this category fewer than 12 pancakes are shown as progress out of a fixed 12,
+                // for example 7 baked gives "7/12"; from 12 it falls back to the quest's own
                 // result and target.
-                if (questManager.stats.bakedPancakes <= 12)
+                if (questManager.stats.bakedPancakes < 12)
                 {
                     rewardLabel.labelText = questManager.stats.bakedPancakes.ToString() + "/12";
                 }

@@ -59,13 +59,13 @@ public class StepperUI : ClipUI {
     }
 
     protected virtual void OnValueIncreased() {
-        if (valueDecreasedCallback != null)
-            valueDecreasedCallback();
+        if (valueIncreasedCallback != null)
+            valueIncreasedCallback();
     }
 
     protected virtual void OnValueDecreased() {
-        if (valueIncreasedCallback != null)
-            valueIncreasedCallback();
+        if (valueDecreasedCallback != null)
+            valueDecreasedCallback();
     }
 
     private void CheckButtons() {
@@ -93,7 +93,7 @@ public class StepperUI : ClipUI {
             newValue = _minStepValue;
         // Keeps the old value for comparison. A clamped click such as 10 to 11 with max 10 fires
         // nothing.
-        float prevStep = _stepValue;
+        int prevStep = _stepValue;
         _stepValue = newValue;
         CheckButtons();
         if (_stepValue > prevStep)

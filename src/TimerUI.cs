@@ -23,6 +23,7 @@ public class TimerUI : ClipUI
     private TimeStamp timeStamp;
     private float realDuration;
     private bool _blinking;
+    private Tween blinkTween;
 
 
     protected override void OnInit()
@@ -200,16 +201,17 @@ public class TimerUI : ClipUI
     private void OnHalfBlink()
     {
         // Each fade of 0.4 seconds chains the next one until blinking is turned off, which
-        // restores full alpha.
+        // restores full alpha. A fade still running is dropped, so only one chain runs.
+        if (blinkTween != null) blinkTween.Kill();
         if (_blinking)
         {
             if (textLabel.color.a == 0f)
             {
-                DOTween.ToAlpha(() => textLabel.color, x => textLabel.color = x, 1f, 0.4f).OnComplete(OnHalfBlink);
+                blinkTween = DOTween.ToAlpha(() => textLabel.color, x => textLabel.color = x, 1f, 0.4f).OnComplete(OnHalfBlink);
             }
             else
             {
-                DOTween.ToAlpha(() => textLabel.color, x => textLabel.color = x, 0f, 0.4f).OnComplete(OnHalfBlink);
+                blinkTween = DOTween.ToAlpha(() => textLabel.color, x => textLabel.color = x, 0f, 0.4f).OnComplete(OnHalfBlink);
             }
         }
         else

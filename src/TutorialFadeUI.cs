@@ -106,7 +106,7 @@ public class TutorialFadeUI : ClipUI
                     visible = true;
                     break;
                 case TutorialStep.BUY_PAN_OPEN_SHOP_POPUP:
-                    fadeDark.visible = true;
+                    fadeShop.visible = true;
                     visible = true;
                     break;
             }

@@ -62,6 +62,7 @@ public class DayTests
         Assert.Equal(cycle[index] != "null", Shown(Popup));
     }
 
+    // The first day starts with 10 dough a pan, and a fill takes 8.
     [Fact]
     public void TapFillsAPanTheCakeFriesTapTossesItAndASidewaysDragServesIt()
     {
@@ -71,7 +72,7 @@ public class DayTests
         Assert.False(Shown("Main/Game/Kitchen_1(Clone)/PanManager/Pan_3"));
 
         Click(Pan);
-        Assert.Equal(1, ClientDataVo.userData.dough);
+        Assert.Equal(2, ClientDataVo.userData.dough);
         Run(1.1f);
         Assert.True(Shown(Pan + "/PanIndicator"));
         Run(3);
@@ -148,7 +149,7 @@ public class DayTests
     public void TheFillButtonOpensTheDoughPanelAndTheRecipeInOrderRefillsTheDough()
     {
         Day("ringStoveItems", "2");
-        Assert.Equal(17, ClientDataVo.userData.dough);
+        Assert.Equal(20, ClientDataVo.userData.dough);
         Assert.True(Shown("Main/Game/Dough/FillButton"));
 
         Click("Main/Game/Dough/FillButton");
@@ -158,7 +159,7 @@ public class DayTests
         Assert.False(Shown(DoughPanel + "/IngredientsContainer/Ingredients_1(Clone)/Milk"));
         Assert.Equal(1, Get<DoughDishUI>(DoughPanel + "/DoughDish").fillValue);
         Mix("Flour", "Egg");
-        Assert.Equal(17 + PanCakePrice.doughFill, ClientDataVo.userData.dough);
+        Assert.Equal(20 + PanCakePrice.doughFill, ClientDataVo.userData.dough);
         Assert.Equal(90, ClientDataVo.userData.cash);
         Assert.Equal(2, Find("Main/Game/EffectContainer").transform.childCount);
 
@@ -170,14 +171,16 @@ public class DayTests
         Assert.Empty(Exceptions);
     }
 
-    // A wrong or missed ingredient changes nothing; the dough bar opens the panel with a full pack.
+    // A wrong or missed ingredient changes nothing; the dough bar opens the panel with a full pack
+    // in the container's row. A later day halves the 17 a pan that the kitchen starts with.
     [Fact]
     public void TheDoughPanelTakesOnlyTheNextIngredientOnTheDish()
     {
-        Day();
+        Day("totalDays", "1");
         Click("Main/Game/TopMenu/DoughBar");
         Mix("Egg");
         string milk = DoughPanel + "/IngredientsContainer/Ingredients_1(Clone)/Milk";
+        Assert.Equal(-300, Find(milk).transform.position.y);
         Drag(milk, Find(milk).transform.position, new Vector3(600, 600, 0));
         Assert.Equal(new[] { "ingredients-error" }, Sounds.Where(s => s.StartsWith("ingredients") || s.StartsWith("mix")));
         Assert.True(Shown(milk));

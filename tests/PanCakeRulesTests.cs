@@ -61,7 +61,7 @@ public class PanCakeRulesTests
         Assert.Equal(0.2f, front.spriteAlpha, 3);
     }
 
-    // From 170 the overheat adds 50 a second on top of frying, and the value stops at 200.
+    // From 170 the overheat adds 50 a second on top of frying, kept over a flip; it stops at 200.
     [Fact]
     public void OverheatFrom170AddsFiftyASecondUpTo200()
     {
@@ -74,6 +74,10 @@ public class PanCakeRulesTests
         Assert.True(side.overheat);
         Assert.Equal(175, side.fryValue, 3);
         EngineHost.Step(0.25f);
+        side.UpdateValue();
+        Assert.Equal(192.5f, side.fryValue, 3);
+        side.StopFry();
+        side.StartFry();
         side.UpdateValue();
         Assert.Equal(192.5f, side.fryValue, 3);
         EngineHost.Step(0.5f);

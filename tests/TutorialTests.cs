@@ -49,7 +49,7 @@ public class TutorialTests
         EngineHost.Run(GameUI.dayDuration, 0.5f);
         Click("Main/Game/StatsPanel/OkBtn");
         Assert.Equal(100, ClientDataVo.userData.cash);
-        Expect(TutorialStep.BUY_PAN_OPEN_SHOP_POPUP, "FadeDark", 8, false, false, null, "ShopBtn");
+        Expect(TutorialStep.BUY_PAN_OPEN_SHOP_POPUP, "FadeShop", 8, false, false, null, "ShopBtn");
         Click(Box + "ShopBtn");
         Expect(TutorialStep.BUY_PAN_SHOP_OPENED, "FadeAlpha", 0, false, false, null, "BuyBtn");
         Click(Box + "BuyBtn");

@@ -105,13 +105,13 @@ namespace Ixdalor
             // null.
             if (length <= 0 || elements == IntPtr.Zero) return new List<String>();
             List<String> listobj = new List<String>(length);
-            // Each entry is read as a 4-byte value and widened into an IntPtr. Entry i sits at
-            // byte i*4, so entry 3 is at offset 12.
-            var elementSize = (uint)sizeof(int);
+            // Each entry is a native pointer, IntPtr.Size bytes wide: on a 64-bit platform entry 3
+            // is at offset 24.
+            var elementSize = (uint)IntPtr.Size;
             for (int i=0; i<length; i++)
             {
                 var index = i * elementSize;
-                var obj = new IntPtr(Marshal.ReadInt32(elements, (int)index));
+                var obj = Marshal.ReadIntPtr(elements, (int)index);
                 var str = StringFactory(obj);
                 // Null strings are dropped, so the list can be shorter than length and its indexes
                 // may not match the native ones.
