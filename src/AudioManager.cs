@@ -51,14 +51,14 @@ public class AudioManager : MonoBehaviour
     private void GetSoundPerfs()
     {
         // Both flags start false, so they stay unmuted if ReadBool leaves them unchanged.
-        bool mapMute = false;
+        bool musicMute = false;
         bool sfxMute = false;
 
         // These keys must match the ones written by the musicMute and sfxMute setters.
-        PrefsData.ReadBool(ref mapMute, "musicMute");
+        PrefsData.ReadBool(ref musicMute, "musicMute");
         PrefsData.ReadBool(ref sfxMute, "sfxMute");
 
-        playingMusic.mute = mapMute;
+        playingMusic.mute = musicMute;
         playingSfx.mute   = sfxMute;
     }
 

@@ -126,9 +126,9 @@ public class CityDataVo
     /// <summary>
     /// Adds only the first quest whose itemId matches.
     /// </summary>
-    private void AddQuest(int questId, List<QuestDataVo> _questList)
+    private void AddQuest(int questId, List<QuestDataVo> questList)
     {
-        foreach (QuestDataVo quest in _questList)
+        foreach (QuestDataVo quest in questList)
         {
             if (questId == quest.itemId)
             {

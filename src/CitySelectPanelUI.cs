@@ -13,7 +13,7 @@ public class CitySelectPanelUI : PanelUI{
 	private CityStepperUI cityStepperUI;
 	
 	private ValueLabelUI doughPriceLabel;
-	private ValueLabelUI panPriceLabel;
+	private ValueLabelUI panProfitLabel;
 	
 	private List<IndexImageUI> ingredientsUI = new List<IndexImageUI>();
 	
@@ -71,7 +71,7 @@ public class CitySelectPanelUI : PanelUI{
 		if( child.name == "CostValueLabel"){
 			doughPriceLabel = ClipUI.AddComponent<ValueLabelUI>( child );
 		}else if( child.name == "DoughValueLabel"){
-			panPriceLabel = ClipUI.AddComponent<ValueLabelUI>( child );
+			panProfitLabel = ClipUI.AddComponent<ValueLabelUI>( child );
 		}
 	}
 	
@@ -123,7 +123,7 @@ public class CitySelectPanelUI : PanelUI{
 	public override void Localize(){
 		base.Localize();
 		doughPriceLabel.labelText = Locale.city_panel_dough_price_label;
-		panPriceLabel.labelText = Locale.city_panel_pan_profit_label;
+		panProfitLabel.labelText = Locale.city_panel_pan_profit_label;
 		shopBtn.label = Locale.city_panel_shop_btn_label;
 		licenseBtn.label = Locale.city_panel_license_btn_label;
 	}
@@ -190,10 +190,10 @@ public class CitySelectPanelUI : PanelUI{
 			// Cost scales with the number of active pans. For example, a dough price of 5 with 3
 			// pans shows 15 plus the currency sign.
 			doughPriceLabel.labelValue = (city.doughPrice * ClientDataVo.userData.activePans).ToString() + Locale.currency_sign;
-			panPriceLabel.labelValue = city.goodProfit.ToString() + Locale.currency_sign;
+			panProfitLabel.labelValue = city.goodProfit.ToString() + Locale.currency_sign;
 		}else{
 			doughPriceLabel.labelValue = "-";
-			panPriceLabel.labelValue = "-";
+			panProfitLabel.labelValue = "-";
 		}
 		
 		

@@ -184,9 +184,9 @@ public class DayEventUI : ClipUI
         for (int i = 0; i < dayEvents.Count; i++)
         {
             List<DayEventType> tmp = dayEvents[i];
-            var ri = UnityEngine.Random.Range(i, dayEvents.Count);
-            dayEvents[i] = dayEvents[ri];
-            dayEvents[ri] = tmp;
+            var swapIndex = UnityEngine.Random.Range(i, dayEvents.Count);
+            dayEvents[i] = dayEvents[swapIndex];
+            dayEvents[swapIndex] = tmp;
         }
 
         SaveStoredEventOrder();
@@ -204,10 +204,10 @@ public class DayEventUI : ClipUI
         {
             for (int i = 0; i < currentDayEvents.Count; i++)
             {
-                InspectorIndicatorUI evt = null;
-                if (currentDayEvents[i] != DayEventType.NONE) evt = CreateInspectorIndicator(currentDayEvents[i]);
+                InspectorIndicatorUI indicator = null;
+                if (currentDayEvents[i] != DayEventType.NONE) indicator = CreateInspectorIndicator(currentDayEvents[i]);
                 // Roaches that run away raise the health indicator.
-                if (currentDayEvents[i] == DayEventType.HEALTH) roachManagerUI.indicator = evt;
+                if (currentDayEvents[i] == DayEventType.HEALTH) roachManagerUI.indicator = indicator;
             }
         }
 
@@ -231,31 +231,31 @@ public class DayEventUI : ClipUI
         float currentGap = (dayDuration - marginGap * 2) / totalBreaks;
         float timePoint = 0f;
         float lastPoint = 0f;
-        float temp = 0f;
+        float rangeStart = 0f;
 
         for (int i = 1; i <= totalBreaks; i++)
         {
             lastPoint = timePoint;
-            temp = currentGap * (i - 1);
+            rangeStart = currentGap * (i - 1);
 
             // A start that would come closer than minTsDistance to the last point moves forward,
             // or to the middle of its slot if that gap would pass the slot's end; minimum spacing
             // is therefore not guaranteed.
-            if (lastPoint != 0 && temp - lastPoint < minTsDistance)
+            if (lastPoint != 0 && rangeStart - lastPoint < minTsDistance)
             {
                 if (lastPoint + minTsDistance > currentGap * i)
                 {
-                    temp += (currentGap * i - temp) / 2;
+                    rangeStart += (currentGap * i - rangeStart) / 2;
                 }
                 else
                 {
-                    temp = lastPoint + minTsDistance;
+                    rangeStart = lastPoint + minTsDistance;
                 }
             }
 
-            // lastPoint includes the margin while temp does not, so the spacing check runs against
-            // offset values.
-            timePoint = UnityEngine.Random.Range(temp, currentGap * i) + marginGap;
+            // lastPoint includes the margin while rangeStart does not, so the spacing check runs
+            // against offset values.
+            timePoint = UnityEngine.Random.Range(rangeStart, currentGap * i) + marginGap;
             ts.Add(timePoint);
         }
 

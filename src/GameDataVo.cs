@@ -25,7 +25,7 @@ public class GameDataVo
     /// </summary>
     public GameDataVo(Dictionary<string, object> json)
 	{
-		GetItemList(json["gameItems"] as Dictionary<string, object>);
+		ParseItemLists(json["gameItems"] as Dictionary<string, object>);
         foreach (Dictionary<string, object> questJson in json["questData"] as List<object>)
         {
             _questList.Add(new QuestDataVo(questJson));
@@ -38,7 +38,7 @@ public class GameDataVo
 
     }
 
-    private void GetItemList(Dictionary<string, object> gameItems)
+    private void ParseItemLists(Dictionary<string, object> gameItems)
 	{
 		foreach (Dictionary<string, object> ringStoveJson in gameItems["ringStoveItems"] as List<object>)
 		{

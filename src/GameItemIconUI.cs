@@ -17,7 +17,7 @@ public class GameItemIconUI : ClipUI
 
 	private void UpdateImage(ItemCategory category)
 	{
-		string url = string.Empty;
+		string spriteName = string.Empty;
 		int city_id = ClientDataVo.userData.city.id;
 		// With no item the type part is "0", giving the default art for the category.
 		string type = "0";
@@ -26,22 +26,22 @@ public class GameItemIconUI : ClipUI
 		{
 		case ItemCategory.RING_STOVE:
 			// The stove always uses pan type 0 art for the city.
-			url = "pan-0-city-" + city_id.ToString();
+			spriteName = "pan-0-city-" + city_id.ToString();
 			break;
 		case ItemCategory.PAN:
-			url = "pan-" + type + "-city-" + city_id.ToString();
+			spriteName = "pan-" + type + "-city-" + city_id.ToString();
 			break;
 		case ItemCategory.BURNER:
-			url = "burner-" + type + "-city-" + city_id.ToString();
+			spriteName = "burner-" + type + "-city-" + city_id.ToString();
 			break;
 		case ItemCategory.OIL:
-			url = "oil-" + type + "-city-" + city_id.ToString();
+			spriteName = "oil-" + type + "-city-" + city_id.ToString();
 			break;
 		case ItemCategory.SPATULA:
-			url = "spatula-" + type + "-city-" + city_id.ToString();
+			spriteName = "spatula-" + type + "-city-" + city_id.ToString();
 			break;
 		}
-		placeHolder.sprite = spriteHolder.GetSprite(url);
+		placeHolder.sprite = spriteHolder.GetSprite(spriteName);
 	}
 
 	public ItemCategory category

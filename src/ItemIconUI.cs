@@ -40,25 +40,25 @@ public class ItemIconUI : ClipUI {
     /// </summary>
     private void UpdateImage() {
         // A category not listed here leaves the key empty.
-        string itemID = string.Empty;
+        string spriteName = string.Empty;
         switch (item.category) {
         case ItemCategory.RING_STOVE: 
-            itemID = "pan-0-city-" + item.city.ToString (); 
+            spriteName = "pan-0-city-" + item.city.ToString (); 
             break;
         case ItemCategory.PAN: 
-            itemID = "pan-" + item.type.ToString () + "-city-" + item.city.ToString (); 
+            spriteName = "pan-" + item.type.ToString () + "-city-" + item.city.ToString (); 
             break;
         case ItemCategory.BURNER: 
-            itemID = "burner-" + item.type.ToString () + "-city-" + item.city.ToString (); 
+            spriteName = "burner-" + item.type.ToString () + "-city-" + item.city.ToString (); 
             break;
         case ItemCategory.OIL: 
-            itemID = "oil-" + item.type.ToString () + "-city-" + item.city.ToString (); 
+            spriteName = "oil-" + item.type.ToString () + "-city-" + item.city.ToString (); 
             break;
         case ItemCategory.SPATULA: 
-            itemID = "spatula-" + item.type.ToString () + "-city-" + item.city.ToString (); 
+            spriteName = "spatula-" + item.type.ToString () + "-city-" + item.city.ToString (); 
             break;
         }
-        placeHolder.sprite = spriteHolder.GetSprite(itemID);
+        placeHolder.sprite = spriteHolder.GetSprite(spriteName);
     }
 
 	#region getters & setters

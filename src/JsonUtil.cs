@@ -3,30 +3,30 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // Each Read leaves value unchanged when the key is missing, so callers pass their default in.
-// With flag set the key is required and a missing one is logged.
+// A missing key passed as required is logged.
 public class JsonUtil
 {
-    public static void ReadInt(Dictionary<string, object> json, ref int value, string key, bool flag = false)
+    public static void ReadInt(Dictionary<string, object> json, ref int value, string key, bool required = false)
     {
         object jsonValue;
         if (json.TryGetValue(key, out jsonValue))
         {
             value = Convert.ToInt32(jsonValue);
         }
-        else if (flag)
+        else if (required)
         {
             Debug.LogError("JsonUtil: missing key " + key);
         }
     }
 
-    public static void ReadFloat(Dictionary<string, object> json, ref float value, string key, bool flag = false)
+    public static void ReadFloat(Dictionary<string, object> json, ref float value, string key, bool required = false)
     {
         object jsonValue;
         if (json.TryGetValue(key, out jsonValue))
         {
             value = Convert.ToSingle(jsonValue);
         }
-        else if (flag)
+        else if (required)
         {
             Debug.LogError("JsonUtil: missing key " + key);
         }

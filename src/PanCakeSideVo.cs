@@ -133,7 +133,7 @@ public class PanCakeSideVo
         // top.
         float delta = 0;
         float deltaDuration = duration;
-        float f = 0;
+        float segmentDuration = 0;
         // Seconds needed to reach 80 at full rate, e.g. 80 / 20 = 4.
         float fryTimeLow = minFryZoneVal / fryModificator;
         // Plus the seconds to cross 40 units at the middle rate, e.g. 4 + 40 / 8.2 ≈ 8.9.
@@ -145,17 +145,17 @@ public class PanCakeSideVo
         {
             if (deltaDuration > fryTimeHigh)
             {
-                f = deltaDuration - fryTimeHigh;
-                delta += f * fryModificator;
+                segmentDuration = deltaDuration - fryTimeHigh;
+                delta += segmentDuration * fryModificator;
                 deltaDuration = fryTimeHigh;
             }
             else
             {
                 if (deltaDuration > fryTimeLow)
                 {
-                    f = deltaDuration - fryTimeLow;
+                    segmentDuration = deltaDuration - fryTimeLow;
                     deltaDuration = fryTimeLow;
-                    delta += f * middleZoneModificator;
+                    delta += segmentDuration * middleZoneModificator;
                 }
                 else
                 {

@@ -15,7 +15,7 @@ public class PanCakeUI : DraggableClipUI {
 	
 	private Vector3 localInitPos;
 	private Vector3 _globalInitPos;
-	private Vector3 transformPos;
+	private Vector3 tossPeakPos;
 	
 	private float rotateDuration;
 	private bool moving;
@@ -68,9 +68,9 @@ public class PanCakeUI : DraggableClipUI {
 		
 		// Peak of the toss arc, 20 units left and 400 up from the resting spot; the pancake rises
 		// here and falls back to localInitPos.
-		transformPos.x = localInitPos.x - 20f;
-		transformPos.y = localInitPos.y + 400f;
-		transformPos.z = localInitPos.z;
+		tossPeakPos.x = localInitPos.x - 20f;
+		tossPeakPos.y = localInitPos.y + 400f;
+		tossPeakPos.z = localInitPos.z;
 		
 		initScale = transform.localScale;
 		
@@ -220,7 +220,7 @@ public class PanCakeUI : DraggableClipUI {
 				// enlargement back to initScale.
 				sequence.Append(transform.DOLocalMove(localInitPos, moveDuration, false)).OnComplete(OnMoveComplete).Insert(0, transform.DOScaleX(initScale.x, sequence.Duration(true))).Insert(0, transform.DOScaleY(initScale.y, sequence.Duration(true)));
 				
-			tweenRotateSequence.Append(transform.DOLocalMove(transformPos, moveDuration, false)).Insert(0, transform.DOScaleX(initScale.x + 0.4f, moveDuration)).Insert(0, transform.DOScaleY(initScale.y + 0.4f, moveDuration)).Append(sequence);
+			tweenRotateSequence.Append(transform.DOLocalMove(tossPeakPos, moveDuration, false)).Insert(0, transform.DOScaleX(initScale.x + 0.4f, moveDuration)).Insert(0, transform.DOScaleY(initScale.y + 0.4f, moveDuration)).Append(sequence);
 		}
 	}
 	

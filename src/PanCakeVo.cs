@@ -15,9 +15,9 @@ public class PanCakeVo
         this.stats = stats;
         // Both sides share one random base rate in 16..27 (the upper bound is exclusive for ints),
         // so they fry at the same speed.
-        int f = Random.Range(16, 28);
-        panSide1Vo = new PanCakeSideVo(f, stats);
-        panSide2Vo = new PanCakeSideVo(f, stats);
+        int fryModificator = Random.Range(16, 28);
+        panSide1Vo = new PanCakeSideVo(fryModificator, stats);
+        panSide2Vo = new PanCakeSideVo(fryModificator, stats);
         // Only side 1 starts as front, so exactly one side fries at the slowed rate.
         panSide1Vo.front = true;
     }
@@ -159,32 +159,32 @@ public class PanCakeVo
             // Prices come from the current city, so the same pancake can earn differently per
             // city.
             CityDataVo city = ClientDataVo.userData.city;
-            float fp = 0;
+            float profit = 0;
             switch (panCakeCondition)
             {
                 case PanCakeCondition.PERFECT:
-                    fp = city.perfectProfit;
+                    profit = city.perfectProfit;
                     break;
                 case PanCakeCondition.GOOD:
-                    fp = city.goodProfit;
+                    profit = city.goodProfit;
                     break;
                 case PanCakeCondition.NORMAL:
-                    fp = city.normalProfit;
+                    profit = city.normalProfit;
                     break;
                 case PanCakeCondition.BAD:
-                    fp = city.badProfit;
+                    profit = city.badProfit;
                     break;
                 case PanCakeCondition.TERRIBLE:
-                    fp = city.terribleProfit;
+                    profit = city.terribleProfit;
                     break;
                 case PanCakeCondition.TRASHED:
-                    fp = city.trashedProfit;
+                    profit = city.trashedProfit;
                     break;
             }
             // The cash stat adds a proportional bonus, e.g. a 10 profit with cash 0.2 gives 12;
             // the fraction is truncated.
-            fp = fp + fp * stats.cash;
-            return (int)fp;
+            profit = profit + profit * stats.cash;
+            return (int)profit;
         }
     }
 

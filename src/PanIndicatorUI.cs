@@ -29,11 +29,11 @@ public class PanIndicatorUI : ClipUI {
 			if(value <= 1f) {
 				// With 21 frames, 0.5 gives frame (20*0.5)=10; frame 0 is never shown because 0 is
 				// raised to 1.
-				_stateValue = value; int total = (int)((totalFrames - 1) * _stateValue);
-				if(total <= 0) {
-					total = 1;
+				_stateValue = value; int frameIndex = (int)((totalFrames - 1) * _stateValue);
+				if(frameIndex <= 0) {
+					frameIndex = 1;
 				}
-				imageRenderer.sprite = spriteArray[total];
+				imageRenderer.sprite = spriteArray[frameIndex];
 				
 				Color color = imageRenderer.color;
 				

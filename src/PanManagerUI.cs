@@ -121,12 +121,12 @@ public class PanManagerUI : ClipUI {
 		ItemDataVo item;
 		// One summed stat object from the latest item in every category is shared by all pans; the
 		// pan sprite comes from the PAN item's type.
-		StatItemVo stateVo = new StatItemVo(null);
+		StatItemVo stats = new StatItemVo(null);
 		
 		foreach (ItemCategory category in System.Enum.GetValues(typeof(ItemCategory))) {
 			item = ClientDataVo.userData.GetLastCategoryItem(category);
 			if(item != null) {	
-				stateVo.IncreaseStats(item.stats);
+				stats.IncreaseStats(item.stats);
 				if(category == ItemCategory.PAN) {
 					panType = item.type;
 				}
@@ -135,7 +135,7 @@ public class PanManagerUI : ClipUI {
 		
 		for (int i = 0; i < panList.Count; i++) {
 			panList[i].panImage = panType;
-			panList[i].stats = stateVo;
+			panList[i].stats = stats;
 		}
 	}
 	

@@ -107,25 +107,25 @@ public class PanUI : ButtonUI
 
 		Color flyingValueColor;
 		string countText;
-		int panCakeNormalProfit = panCakeVo.conditionPrice;
+		int panCakeProfit = panCakeVo.conditionPrice;
 		CityDataVo currentCity = ClientDataVo.userData.city;
 
 		// Profit equal to the city's normal profit shows yellow, above it green, below it red
 		// without a plus sign.
-		if (panCakeNormalProfit == currentCity.normalProfit)
+		if (panCakeProfit == currentCity.normalProfit)
         {
 			flyingValueColor = Color.yellow;
-			countText = "+" + panCakeNormalProfit.ToString() + Locale.currency_sign;
+			countText = "+" + panCakeProfit.ToString() + Locale.currency_sign;
 		}
-		else if(panCakeNormalProfit > currentCity.normalProfit)
+		else if(panCakeProfit > currentCity.normalProfit)
         {
 			flyingValueColor = Color.green;
-			countText = "+" + panCakeNormalProfit.ToString() + Locale.currency_sign;
+			countText = "+" + panCakeProfit.ToString() + Locale.currency_sign;
 		}
         else
         {
 			flyingValueColor = Color.red;
-			countText = panCakeNormalProfit.ToString() + Locale.currency_sign;
+			countText = panCakeProfit.ToString() + Locale.currency_sign;
 		}
 		
 		EffectManager.instance.CreateFlyingValueEffect(countText, flyingValueColor, 1f, panCake.globalInitPos, EffectManager.instance.cashLabel.transform.position - new Vector3(0f, 60f, 0f));

@@ -142,12 +142,12 @@ public class TimeStamp
         get
         {
             // The pause in progress is included, so duration stays frozen while paused.
-            float _pauseDuration = this._pauseDuration;
+            float duration = _pauseDuration;
             if (isPaused)
             {
-                _pauseDuration += Time.realtimeSinceStartup - pauseInitTs;
+                duration += Time.realtimeSinceStartup - pauseInitTs;
             }
-            return _pauseDuration;
+            return duration;
         }
     }
     /// <summary>

@@ -38,9 +38,9 @@ public class RingStoveUI : ClipUI {
     /// type. Hidden slots are updated too.
     /// </summary>
     public void ShowType(int type) {
-        int numRingStoveTypes = ClientDataVo.userData.city.maxPans;
+        int maxPans = ClientDataVo.userData.city.maxPans;
         for (int i = 0; i < panTypeImages.Count; i++) {
-            if (panTypeImages[i].index > numRingStoveTypes)
+            if (panTypeImages[i].index > maxPans)
                 panTypeImages[i].visible = false;
             else
                 panTypeImages[i].visible = true;

@@ -73,29 +73,29 @@ public class ShopButtonUI : ButtonUI {
     /// </summary>
     bool hasItemToBy {
         get {
-            List<ItemDataVo> cityList;
-            List<ItemDataVo> userList;
+            List<ItemDataVo> cityItemList;
+            List<ItemDataVo> userItemList;
             int userCash = ClientDataVo.userData.cash;
             foreach (ItemCategory itemCategory in System.Enum.GetValues(typeof(ItemCategory))) {
-                cityList = ClientDataVo.gameData.GetCityItemListByCategory(itemCategory);
-                if (cityList.Count == 0)
+                cityItemList = ClientDataVo.gameData.GetCityItemListByCategory(itemCategory);
+                if (cityItemList.Count == 0)
                     return false;
-                userList = ClientDataVo.userData.GetCityItemListByCategory(itemCategory);
+                userItemList = ClientDataVo.userData.GetCityItemListByCategory(itemCategory);
                 if (itemCategory == ItemCategory.RING_STOVE) {
                     // Active pans is used as the index of the next stove to buy. For example, 2
                     // active pans means the price at index 2.
-                    if (ClientDataVo.userData.activePans < cityList.Count && userCash >= cityList[ClientDataVo.userData.activePans].price)
+                    if (ClientDataVo.userData.activePans < cityItemList.Count && userCash >= cityItemList[ClientDataVo.userData.activePans].price)
                         return true;
                 } else {
-                    if (userList.Count == 0) {
-                        if (userCash >= cityList[0].price)
+                    if (userItemList.Count == 0) {
+                        if (userCash >= cityItemList[0].price)
                             return true;
                         else 
                             return false;
                     }
-                    if (userList.Count == cityList.Count)
+                    if (userItemList.Count == cityItemList.Count)
                         continue;
-                    if (userCash >= cityList[userList.Count].price)
+                    if (userCash >= cityItemList[userItemList.Count].price)
                         return true;
                     return false;
                 }

@@ -39,7 +39,7 @@ public class StatsPanelUI : PanelUI
 		// Stats labels sit one level deeper, inside the container, so they are parsed through a
 		// separate callback.
 		case "StatsContainer": 
-			ParseChildrens(child, GetStatsLabels);
+			ParseChildrens(child, ParseStatsLabels);
 			break;
 		case "ProfitValueLabel": profitLabel = ClipUI.AddComponent<ValueLabelUI>(child);break;
 		default:return base.OnChildParse(child, index);
@@ -47,7 +47,7 @@ public class StatsPanelUI : PanelUI
 		return ChildrenParseResult.CONTINUE;
 	}
 
-	private void GetStatsLabels(Transform child)
+	private void ParseStatsLabels(Transform child)
 	{
 		switch (child.name)
 		{

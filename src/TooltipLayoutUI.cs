@@ -4,7 +4,7 @@ public class TooltipLayoutUI : ClipUI
 {
     private LabelUI label;
     private LabelUI label2;
-    private int _index;
+    private int _layoutIndex;
 
     public TooltipLayoutUI()
     {
@@ -15,7 +15,7 @@ public class TooltipLayoutUI : ClipUI
         base.OnInit();
         // The layout index comes from the object name, e.g. "Tooltip_2" gives 2. A name without an
         // underscore-separated number throws.
-        _index = int.Parse(name.Split('_')[1]);
+        _layoutIndex = int.Parse(name.Split('_')[1]);
     }
 
     protected override ChildrenParseResult OnChildParse(Transform child, int index)
@@ -38,7 +38,7 @@ public class TooltipLayoutUI : ClipUI
     {
         get
         {
-            return _index;
+            return _layoutIndex;
         }
     }
 

@@ -15,7 +15,7 @@ public class TutorialTooltipUI : PanelUI {
 	ButtonUI okButton;
 	LabelUI tipLabel;
 
-	List<TooltipLayoutUI> layoutUI;
+	List<TooltipLayoutUI> layouts;
 
 	TutorialStep _step;
 
@@ -40,10 +40,10 @@ public class TutorialTooltipUI : PanelUI {
 			return ChildrenParseResult.CONTINUE;
 		}
 		if (child.name == "Layout") {
-			layoutUI = new List<TooltipLayoutUI>();
+			layouts = new List<TooltipLayoutUI>();
 			for (int i = 0; i < child.childCount; i++) {
 				TooltipLayoutUI layout = AddComponent<TooltipLayoutUI> (child.GetChild (i));
-				layoutUI.Add (layout);
+				layouts.Add (layout);
 				// Every layout child starts hidden; SetLayout later fills only the one whose
 				// layoutIndex matches.
 				layout.visible = false;
@@ -172,13 +172,13 @@ public class TutorialTooltipUI : PanelUI {
 				localeIndex = 9;
 				break;
 		}
-		for (int i = 0; i < layoutUI.Count; i++) {
-			if (layoutUI [i].layoutIndex == layoutIndex) {
-				layoutUI [i].localeIndex = localeIndex;
+		for (int i = 0; i < layouts.Count; i++) {
+			if (layouts [i].layoutIndex == layoutIndex) {
+				layouts [i].localeIndex = localeIndex;
 			} else {
 				// Non-matching layouts are hidden; the matching one only gets its locale index set
 				// here.
-				layoutUI [i].visible = false;
+				layouts [i].visible = false;
 			}
 		}
 	}
