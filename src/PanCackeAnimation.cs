@@ -46,13 +46,13 @@ public class PanCackeAnimation : AnimationClip {
         StartAnimation(PanAnimations.FILL_PAN, OnComplete);
     }
 
-    public void FryAnim(float fridgeValue, float fullFridgeVal){
+    public void FryAnim(float fryState, float bakeValue){
         // Below 0.2 nothing is shown; from 0.2 to 1 the fry tint moves from white to black, so 0.6
         // gives an even mid-grey.
-        if (fridgeValue >= 0.2f){
-            // Once fullFridgeVal reaches 200 during frying, the clip switches to fire, and once
+        if (fryState >= 0.2f){
+            // Once bakeValue reaches 200 during frying, the clip switches to fire, and once
             // fire has started it keeps replaying fire.
-            if (isPlaying && fullFridgeVal >= 200f && currentAnim == PanAnimations.FRY_PAN){
+            if (isPlaying && bakeValue >= PanCakeSideVo.maxFryValue && currentAnim == PanAnimations.FRY_PAN){
                 visible = true;
                 color = Color.white;
                 // Rotation is reset because the fire clip must not keep the random fill rotation.
@@ -67,7 +67,7 @@ public class PanCackeAnimation : AnimationClip {
             }
 
             if (isPlaying && !hidden && currentAnim == PanAnimations.FRY_PAN){
-                float percentage = (fridgeValue - 0.2f) / 0.8f;
+                float percentage = (fryState - 0.2f) / 0.8f;
                 color = Color.Lerp(Color.white, Color.black, percentage);
             }
         }else{

@@ -101,11 +101,11 @@ public class PanCakeUI : DraggableClipUI {
 			rotateScaler.UpdateSprite(panCakeVo.frontSide);
 			if(!_isDrag && !moving) {
 				if(panIndicator != null) {
-					float value = panCakeVo.backSide.fryValue;
+					float fryValue = panCakeVo.backSide.fryValue;
 					// The gauge maps fryValue 0..200 onto 0..1, so a fryValue of 100 shows as 0.5,
 					// inside the green band of PanIndicatorUI.
-					float animationState = value / 200f;
-					panIndicator.stateValue = value / 200f;
+					float animationState = fryValue / PanCakeSideVo.maxFryValue;
+					panIndicator.stateValue = animationState;
 					
 					if(panCakeVo.overheat) {
 						// The handler is cleared after the first call so overheat is reported once
