@@ -40,7 +40,7 @@ public class DoughUI : ClipUI
 	private void CheckFillButton()
 	{
 		// Dough is read as a percent: at 30 or below the button shows, unless the panel is open.
-		if (ClientDataVo.userData.dough / 100f <= 0.3f) {
+		if (ClientDataVo.userData.dough / (float)UserDataVo.DOUGH_MAX <= 0.3f) {
 			if (doughPanel.visible) {
 				// Visibility is only written on change, since this runs every frame.
 				if (fillButton.visible) fillButton.visible = false;

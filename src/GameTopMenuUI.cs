@@ -24,7 +24,7 @@ public class GameTopMenuUI : ClipUI
         EffectManager.instance.cashLabel = cashLabel;
         EffectManager.instance.doughBar = _doughBar;
 
-        _doughBar.maxValue = 100;
+        _doughBar.maxValue = UserDataVo.DOUGH_MAX;
         _doughBar.clickCallback = OnDoughBarClick;
         UpdateCash(ClientDataVo.userData.cash);
 
@@ -80,7 +80,7 @@ public class GameTopMenuUI : ClipUI
             {
                 _doughBar.value = ClientDataVo.userData.dough;
                 // Dough is on a 0 to 100 scale, so the bar is highlighted at 30 or below.
-                if (ClientDataVo.userData.dough / 100f <= 0.3f)
+                if (ClientDataVo.userData.dough / (float)UserDataVo.DOUGH_MAX <= 0.3f)
                 {
                     doughBar.highLight = true;
                 }
