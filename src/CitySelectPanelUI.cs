@@ -22,15 +22,15 @@ public class CitySelectPanelUI : PanelUI{
 		
 		// Fires on every stepper change and again whenever selectedCity is set, so the button
 		// state below is always rebuilt for the city on screen.
-		cityStepperUI.cityUpdateCallback =  new System.Action<CityDataVo>(OnCitySelected);
+		cityStepperUI.cityUpdateCallback =  OnCitySelected;
 		// After the shop closes, cash and labels may be out of date, so they are refreshed from
 		// the stepper's current city.
-		shopBtn.shopCloseCallback = new System.Action( UpdateValues );
+		shopBtn.shopCloseCallback = UpdateValues;
 		
 		// This copies the delegate held by initGameUICallback at init time. Reassigning that field
 		// later does not reach the button.
 		playBtn.clickCallback = ClientDataVo.initGameUICallback;
-		licenseBtn.clickCallback = new System.Action(OnLicenseBuyClick);		
+		licenseBtn.clickCallback = OnLicenseBuyClick;		
 		
 		licenseBtn.visible = false;
 		// Color takes 0..1 floats, so the 0..255 channel values are divided by 255.

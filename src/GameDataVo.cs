@@ -135,8 +135,7 @@ public class GameDataVo
 	public int CityItemCount(int city)
 	{
 		int cityItemCount = 0;
-		Array categoryArray = Enum.GetValues(typeof(ItemCategory));
-		foreach (ItemCategory category in categoryArray)
+		foreach (ItemCategory category in Enum.GetValues(typeof(ItemCategory)))
 		{
 			cityItemCount += GetCategoryCityItemCount(city, category);
 		}

@@ -167,7 +167,7 @@ public class GameUI : PanelUI {
     private void LoadKitchen(){
         // The prefab name is built from the city id, so every city needs a matching Kitchen_
         // prefab under Resources.
-        GameObject kitchenGO = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Game/Kitchens/Kitchen_"+ClientDataVo.userData.city.id));
+        GameObject kitchenGO = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Game/Kitchens/Kitchen_"+ClientDataVo.userData.city.id));
         kitchenGO.transform.SetParent(transform);
         // Placed first so the kitchen draws behind the UI panels.
         kitchenGO.transform.SetAsFirstSibling();
@@ -266,7 +266,7 @@ public class GameUI : PanelUI {
         ClientDataVo.userData.totalDays++;
         statsPanelUI.Close();
         startPanelUI.Close();
-        SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Day", "Start", "pans", (long)ClientDataVo.userData.activePans);
+        SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Day", "Start", "pans", ClientDataVo.userData.activePans);
         dayPopupUI.label = Locale.new_day_label.Replace("@1", ClientDataVo.userData.totalDays.ToString());
         dayEventUI.GenerateEvents(dayDuration);
     }

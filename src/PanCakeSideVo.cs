@@ -197,8 +197,7 @@ public class PanCakeSideVo
     {
         get
         {
-            float spriteFloatVal = spriteFloatValue;
-            return (int)spriteFloatVal;
+            return (int)spriteFloatValue;
         }
     }
 

@@ -153,7 +153,7 @@ public class PanCakeUI : DraggableClipUI {
 		
 		audioEffects.Fill();
 		
-		animationClip.FillPan(new System.Action(OnFillComplete));
+		animationClip.FillPan(OnFillComplete);
 	}
 	
 	private void OnFillComplete() {
@@ -239,7 +239,7 @@ public class PanCakeUI : DraggableClipUI {
 			rotationDuration = duration;
 			// The sprite side is swapped at the midpoint of each rotation, when the cake is
 			// edge-on.
-			rotateScaler.RotateHalf(rotationDuration, new System.Action(SwapSides));
+			rotateScaler.RotateHalf(rotationDuration, SwapSides);
 			
 			audioEffects.Rotate();
 		}
@@ -248,7 +248,7 @@ public class PanCakeUI : DraggableClipUI {
 	private void SwapSides() {
 		panCakeVo.SwapSides();
 		rotateScaler.UpdateSprite(panCakeVo.frontSide);
-		rotateScaler.RotateHalfBack(rotationDuration, new System.Action(OnRotatedOver));
+		rotateScaler.RotateHalfBack(rotationDuration, OnRotatedOver);
 	}
 	
 	private void OnMoveComplete() {

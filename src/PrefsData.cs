@@ -259,7 +259,7 @@ public static class B64X
 
     public static string EncodeInt(int value)
     {
-        return Convert.ToBase64String(Encode(BitConverter.GetBytes((int)value), Key));
+        return Convert.ToBase64String(Encode(BitConverter.GetBytes(value), Key));
     }
 
     public static int DecodeInt(string value)
@@ -275,7 +275,7 @@ public static class B64X
 
     public static string EncodeFloat(float value)
     {
-        return Convert.ToBase64String(Encode(BitConverter.GetBytes((float)value), Key));
+        return Convert.ToBase64String(Encode(BitConverter.GetBytes(value), Key));
     }
 
     public static float DecodeFloat(string value)

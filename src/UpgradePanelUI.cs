@@ -77,7 +77,7 @@ public class UpgradePanelUI : ClipUI {
 			_itemToBuy = value;
 			statsUI.selectedItem = value;
 			for (int i = 0; i < itemToggles.Count; i++) {
-				if ((object)itemToggles [i].item == (object)_itemToBuy) {
+				if (itemToggles [i].item == _itemToBuy) {
 					if (ClientDataVo.userData.HasItem(_itemToBuy))
 						itemToggles [i].value = true;
 					else
