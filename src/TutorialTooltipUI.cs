@@ -128,7 +128,7 @@ public class TutorialTooltipUI : PanelUI {
 	}
 
 	/// <summary>
-	/// Steps from DOUGH_OPEN onward share layout 4 and differ only in locale text; a step with no
+	/// Steps from PAN_SERVE_POPUP onward share layout 4 and differ only in locale text; a step with no
 	/// case gets index 0 for both.
 	/// </summary>
 	private void SetLayout () {
